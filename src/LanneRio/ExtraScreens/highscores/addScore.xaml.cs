@@ -16,13 +16,17 @@ namespace LanneRio.ExtraScreens.highscores
         }
         /// <summary>
         /// Called on each reset; clears the Escape latch so a key still held from the game doesn't
-        /// count as a press.
+        /// count as a press, and shows the name box and button again so every run's score can be
+        /// submitted.
         /// </summary>
         public void add(string nscore)
         {
             score = nscore;
             scoreText.Text = score;
             espkeydown = false;
+            textboxName.Visibility = Visibility.Visible;
+            submitHighscore.Visibility = Visibility.Visible;
+            errorText.Visibility = Visibility.Collapsed;
         }
         string score;
 

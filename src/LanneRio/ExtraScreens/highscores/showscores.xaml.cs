@@ -19,7 +19,7 @@ namespace LanneRio.ExtraScreens.highscores
             InitializeComponent();
 
             //Create Buttons.
-            returnBut = new button(2, "images/buttons/return.png", "images/buttons/return_2.png", new Point(141, 550));
+            returnBut = new button(2, "Images/buttons/return.png", "Images/buttons/return_2.png", new Point(141, 550));
             //Add Buttons.
             ScoresCanvas.Children.Add(returnBut);
         }
