@@ -75,7 +75,7 @@ namespace Silverlight
     /// </summary>
     public class Plugin
     {
-        public const double AreaSize = 600;
+        const double AreaSize = 600;
 
         internal static Plugin Current;
         internal readonly FrameQueue Queue = new FrameQueue();

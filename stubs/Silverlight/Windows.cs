@@ -2,7 +2,6 @@
 // It renders nothing; it keeps the element tree and its values and raises the events.
 using System;
 using System.Collections.Generic;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;

@@ -28,6 +28,15 @@ namespace RoadRush.Tests
         public readonly Plugin Plugin = new Plugin(() => new App());
         public readonly StringWriter Output = new StringWriter();
 
+        /// <summary>
+        /// No test reaches the address that HighscoreData names: until a test sets its own server, the game's
+        /// proxy is a closed loopback port.
+        /// </summary>
+        static Host()
+        {
+            UseProxy(FreePort());
+        }
+
         public Host()
         {
             Plugin.Output = Output;
