@@ -200,12 +200,10 @@ namespace RoadRush
             {
                 for (int j = 0; j < myBuildings[i].Count(); j++)
                 {
-                    // Only the four corners of the player's rectangle are tested. A hit means at
-                    // least one corner lies inside a hitbox.
-                    if (myBuildings[i][j].get_hitbox().Contains(new Point(user.X, user.Y)) ||
-                        myBuildings[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y)) ||
-                        myBuildings[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y + user.Height)) ||
-                        myBuildings[i][j].get_hitbox().Contains(new Point(user.X, user.Y + user.Height)) )
+                    // A hit means the player's rectangle and a hitbox overlap, edges included.
+                    Rect hitbox = myBuildings[i][j].get_hitbox();
+                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
+                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
                     {
                         return true;
                     }
@@ -216,10 +214,9 @@ namespace RoadRush
             {
                 for (int j = 0; j < myStreetItems[i].Count(); j++)
                 {
-                    if (myStreetItems[i][j].get_hitbox().Contains(new Point(user.X, user.Y)) ||
-                        myStreetItems[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y)) ||
-                        myStreetItems[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y + user.Height)) ||
-                        myStreetItems[i][j].get_hitbox().Contains(new Point(user.X, user.Y + user.Height)))
+                    Rect hitbox = myStreetItems[i][j].get_hitbox();
+                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
+                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
                     {
                         return true;
                     }
@@ -230,10 +227,9 @@ namespace RoadRush
             {
                 for (int j = 0; j < myEnemies[i].Count(); j++)
                 {
-                    if (myEnemies[i][j].get_hitbox().Contains(new Point(user.X, user.Y)) ||
-                        myEnemies[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y)) ||
-                        myEnemies[i][j].get_hitbox().Contains(new Point(user.X + user.Width, user.Y + user.Height)) ||
-                        myEnemies[i][j].get_hitbox().Contains(new Point(user.X, user.Y + user.Height)))
+                    Rect hitbox = myEnemies[i][j].get_hitbox();
+                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
+                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
                     {
                         return true;
                     }

@@ -38,7 +38,7 @@ namespace RoadRush.Tests
         }
 
         [Fact]
-        public void CollisionNeedsACornerOfThePlayersBoxInsideAHitbox()
+        public void CollisionIsAnyOverlapOfThePlayersBoxWithAHitbox()
         {
             new Host();
             var map = new Map();
@@ -46,8 +46,8 @@ namespace RoadRush.Tests
             Assert.False(map.check_collision(new Rect(287.5, 430, 25, 40)));
             // Only the right corners lie inside the right-hand building, which starts at 776.
             Assert.True(map.check_collision(new Rect(760, 100, 25, 40)));
-            // Covers every item, but no corner lies inside one.
-            Assert.False(map.check_collision(new Rect(-1000, -1000, 3000, 3000)));
+            // Spans the left-hand building, -750 to -150, with no corner inside any hitbox.
+            Assert.True(map.check_collision(new Rect(-800, -100, 652, 40)));
         }
 
         [Fact]

@@ -67,7 +67,7 @@ namespace RoadRush.MapItems
         
 
         System.Windows.Point location = new System.Windows.Point(0,0); //locations current
-        Random random = new Random();// random for random image
+        static Random random = new Random();// random for random image
 
     }
 }

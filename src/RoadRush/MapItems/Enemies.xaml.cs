@@ -70,7 +70,7 @@ namespace RoadRush.MapItems
 
         }
 
-        System.Random rand = new Random();
+        static System.Random rand = new Random();
         System.Windows.Point location = new System.Windows.Point(0, 0);
         int type = 0;
         public int speed = -1;

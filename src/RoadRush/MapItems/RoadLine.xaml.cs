@@ -8,13 +8,11 @@ namespace RoadRush.MapItems
     {
         Point location = new Point(0, 0);
         
-        /// <summary>
-        /// newLocation is ignored here; the line stays at 0,0 until set_location is called.
-        /// </summary>
         public RoadLine(int Size, Point newLocation)
         {
             InitializeComponent();
             roadLineImage.Height = Size;
+            set_location(newLocation);
         }
         public Point getLocation()
         {

@@ -7,15 +7,13 @@ namespace RoadRush.MapItems
 {
     public partial class StreetItems : UserControl
     {
-        Random rand = new Random();
+        static Random rand = new Random();
         Point location = new Point(0, 0);
         double offSetX = 0;
 
         public StreetItems(Point newLocation)
         {
             InitializeComponent();
-            // Placed before rand_item, so the first draw uses offSetX 0 until set_location is
-            // called again.
             set_location(newLocation);
             rand_item(); //Set a random item.
         }
@@ -46,6 +44,7 @@ namespace RoadRush.MapItems
         {
             // Upper bounds of Random.Next are exclusive: offset is 0 to 49.
             offSetX = rand.Next(0, 50);
+            set_location(location);
             // Gives only 1 or 2, so every item is either the bin or the paper image.
             int Number = rand.Next(1, 3);
             switch (Number)
