@@ -374,7 +374,7 @@ namespace RoadRush
                     // bottommost car; each then gets a new car image.
                     if (_newLoc.Y > 25000)
                     {
-                        _newLoc.Y = _firstEnemy.getLocation().Y - rand.Next((int)myEnemies[i][j].boundaires.X, (int)myEnemies[i][j].boundaires.Y);
+                        _newLoc.Y = _firstEnemy.getLocation().Y - rand.Next((int)myEnemies[i][j].boundaries.X, (int)myEnemies[i][j].boundaries.Y);
                         _firstEnemy = myEnemies[i][j];
 
                         myEnemies[i][j].setLocation(_newLoc);
@@ -382,7 +382,7 @@ namespace RoadRush
                     }
                     else if (_newLoc.Y < -25000)
                     {
-                        _newLoc.Y = _lastEnemy.getLocation().Y + rand.Next((int)myEnemies[i][j].boundaires.X, (int)myEnemies[i][j].boundaires.Y);
+                        _newLoc.Y = _lastEnemy.getLocation().Y + rand.Next((int)myEnemies[i][j].boundaries.X, (int)myEnemies[i][j].boundaries.Y);
                         _lastEnemy = myEnemies[i][j];
 
                         myEnemies[i][j].setLocation(_newLoc);

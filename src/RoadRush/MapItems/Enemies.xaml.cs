@@ -18,7 +18,7 @@ namespace RoadRush.MapItems
             InitializeComponent();
 
             boundarySpeed = newBoundarySpeed;
-            boundaires = newBoundary;
+            boundaries = newBoundary;
 
             rand_car();
         }
@@ -79,6 +79,6 @@ namespace RoadRush.MapItems
         /// supply valid bounds.
         /// </summary>
         public System.Windows.Point boundarySpeed = new System.Windows.Point(-1, -3);
-        public System.Windows.Point boundaires = new System.Windows.Point(1000, 15000);
+        public System.Windows.Point boundaries = new System.Windows.Point(1000, 15000);
     }
 }

@@ -26,8 +26,8 @@ namespace LanneRio.ExtraScreens.highscores
 
         public void get_highscores(short Game)
         {
-            String recieve = "http://www.scores.example/games/silverlightgamesget79865.php?game=" + Game.ToString();
-            Uri DataFeed = new Uri(recieve);
+            String receive = "http://www.scores.example/games/silverlightgamesget79865.php?game=" + Game.ToString();
+            Uri DataFeed = new Uri(receive);
             WebClient client = new WebClient();
             client.DownloadStringCompleted+= new DownloadStringCompletedEventHandler(client_DownloadStringCompleted);
             client.DownloadStringAsync(DataFeed);
