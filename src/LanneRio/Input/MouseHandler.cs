@@ -9,7 +9,7 @@ namespace LanneRio.Input
         private Point location = new Point(0, 0);
         private bool leftDown = false;
 
-        private DateTime last_leftDown;
+        private DateTime leftClickUntil;
         public void set_location(object sender, MouseEventArgs e)
         {
             // Passing null makes the position relative to the plugin's root element.
@@ -25,8 +25,7 @@ namespace LanneRio.Input
         {
             // A release opens a 20 ms window during which left_click is true, so a poll soon after
             // the release still sees it.
-            last_leftDown = DateTime.Now;
-            last_leftDown = last_leftDown.AddMilliseconds(20);
+            leftClickUntil = DateTime.Now.AddMilliseconds(20);
             leftDown = false;
         }
 
@@ -41,12 +40,11 @@ namespace LanneRio.Input
         }
 
         /// <summary>
-        /// Before the first release, last_leftDown holds DateTime.MinValue, so this returns false.
+        /// Before the first release, leftClickUntil holds DateTime.MinValue, so this returns false.
         /// </summary>
         public bool left_click()
         {
-            DateTime now = DateTime.Now;
-            if (now < last_leftDown)
+            if (DateTime.Now < leftClickUntil)
             {
                 return true;
             }
