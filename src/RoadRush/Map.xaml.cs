@@ -100,7 +100,7 @@ namespace RoadRush
                 newLine.set_location(new Point(xPoint, startPoint));
 
                 startPoint += size * 1.5;
-            } while (startPoint < 600 * 1);
+            } while (startPoint < 600);
             myRoadLines.Add(myLines);
         }
 
@@ -120,7 +120,7 @@ namespace RoadRush
                 newPaving.set_location(new Point(xPoint, startPoint));
 
                 startPoint += 180;
-            } while (startPoint < 600 * 1);
+            } while (startPoint < 600);
             myPaving.Add(myPaves);
         }
 
@@ -140,7 +140,7 @@ namespace RoadRush
                 newBuilding.set_location(new Point(xPoint, startPoint));
                 
                 startPoint += 600;
-            } while (startPoint < 600 * 1);
+            } while (startPoint < 600);
             myBuildings.Add(myNewBuildings);
         }
 
@@ -163,7 +163,7 @@ namespace RoadRush
                 newItem.rand_item();
 
                 startPoint += rand.Next(streetItemFrequency / 2, streetItemFrequency * 2);
-            } while (startPoint < 600 * 1);
+            } while (startPoint < 600);
             myStreetItems.Add(myNewItems);
         }
 
@@ -255,7 +255,7 @@ namespace RoadRush
                 {
                     // Index 0 is moved first in this loop, so its location already includes this
                     // frame's movement when later segments are stacked on it.
-                    Point _newLoc = myRoadLines[i][j].getLocation(); ;
+                    Point _newLoc = myRoadLines[i][j].getLocation();
 
                     _newLoc.Y += speed.Y;
                     // X changes only while the player steers, so the whole scene shifts sideways.
@@ -263,7 +263,7 @@ namespace RoadRush
 
                     // The test uses the item's top edge, so an item wraps only once it is fully
                     // below the 600-high view.
-                    if (_newLoc.Y > 600 * 1)
+                    if (_newLoc.Y > 600)
                     {
                         // Example: topmost at -150 with size 75 gives a new position of -150 -
                         // 112.5 = -262.5.
@@ -283,12 +283,12 @@ namespace RoadRush
 
                 for (int j = 0; j < myPaving[i].Count(); j++)
                 {
-                    Point _newLoc = myPaving[i][j].getLocation(); ;
+                    Point _newLoc = myPaving[i][j].getLocation();
 
                     _newLoc.Y += speed.Y;
                     _newLoc.X += speed.X;
 
-                    if (_newLoc.Y > 600 * 1)
+                    if (_newLoc.Y > 600)
                     {
                         // Restacking uses the image's ActualHeight, not the 180 step used at
                         // setup.
@@ -307,12 +307,12 @@ namespace RoadRush
 
                 for (int j = 0; j < myBuildings[i].Count(); j++)
                 {
-                    Point _newLoc = myBuildings[i][j].getLocation(); ;
+                    Point _newLoc = myBuildings[i][j].getLocation();
 
                     _newLoc.Y += speed.Y;
                     _newLoc.X += speed.X;
 
-                    if (_newLoc.Y > 600 * 1)
+                    if (_newLoc.Y > 600)
                     {
                         _newLoc.Y = _firstBuilding.getLocation().Y - _firstBuilding.getSize();
                         _firstBuilding = myBuildings[i][j];
@@ -331,12 +331,12 @@ namespace RoadRush
 
                 for (int j = 0; j < myStreetItems[i].Count(); j++)
                 {
-                    Point _newLoc = myStreetItems[i][j].getLocation(); ;
+                    Point _newLoc = myStreetItems[i][j].getLocation();
 
                     _newLoc.Y += speed.Y;
                     _newLoc.X += speed.X;
 
-                    if (_newLoc.Y > 600 * 1)
+                    if (_newLoc.Y > 600)
                     {
                         // The gap above the topmost item is random in the same range used at
                         // setup, so spacing stays irregular.
@@ -362,7 +362,7 @@ namespace RoadRush
 
                 for (int j = 0; j < myEnemies[i].Count(); j++)
                 {
-                    Point _newLoc = myEnemies[i][j].getLocation(); ;
+                    Point _newLoc = myEnemies[i][j].getLocation();
 
                     // Each car adds its own speed to the scroll, so cars drift relative to the
                     // road in both directions.
