@@ -109,9 +109,7 @@ namespace LanneRio
                 switch (screen)
                 {
                     case 1:         //ixdalix add step to step 2
-                        int valueHolder = ixdalix.update();
-
-                        if (valueHolder == 1) add_screen(2, false, true);
+                        if (ixdalix.update() == 1) add_screen(2, false, true);
                         break;
                     case 2:         //menu
                         screen = menu.update(mouseHandler);

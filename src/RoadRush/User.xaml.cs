@@ -103,8 +103,7 @@ namespace RoadRush
         {
             // location is the centre, so the box starts half its size up and left; e.g. centre
             // 100,200 gives 87.5,180.
-            Rect withBox = new Rect(location.X - (hitBoxSize.X/2), location.Y - (hitBoxSize.Y / 2), hitBoxSize.X, hitBoxSize.Y);
-            return withBox;
+            return new Rect(location.X - (hitBoxSize.X/2), location.Y - (hitBoxSize.Y / 2), hitBoxSize.X, hitBoxSize.Y);
         }
         //Method is to update the user speed.
         public void set_speed(short newSpeed)

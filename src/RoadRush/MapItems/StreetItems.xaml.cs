@@ -46,8 +46,7 @@ namespace RoadRush.MapItems
             offSetX = rand.Next(0, 50);
             set_location(location);
             // Gives only 1 or 2, so every item is either the bin or the paper image.
-            int Number = rand.Next(1, 3);
-            switch (Number)
+            switch (rand.Next(1, 3))
             {
                 case 1:
                     image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("Images/bin.png", UriKind.Relative));

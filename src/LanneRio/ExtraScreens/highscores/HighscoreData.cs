@@ -97,10 +97,6 @@ namespace LanneRio.ExtraScreens.highscores
 
         private void dataCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-            if (e.Error == null)
-            {
-                String textout = e.Result;
-            }
             // Cleared whether or not the upload succeeded; the response text is not used.
             sending = false;
         }
