@@ -194,16 +194,20 @@ namespace RoadRush
             myEnemies.Add(myNewEnemies);
         }
 
+        // A hit means the player's rectangle and a hitbox overlap, edges included.
+        static bool overlaps(Rect hitbox, Rect user)
+        {
+            return hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
+                hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height;
+        }
+
         public bool check_collision(Rect user)
         {
             for (int i = 0; i < myBuildings.Count(); i++)
             {
                 for (int j = 0; j < myBuildings[i].Count(); j++)
                 {
-                    // A hit means the player's rectangle and a hitbox overlap, edges included.
-                    Rect hitbox = myBuildings[i][j].get_hitbox();
-                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
-                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
+                    if (overlaps(myBuildings[i][j].get_hitbox(), user))
                     {
                         return true;
                     }
@@ -214,9 +218,7 @@ namespace RoadRush
             {
                 for (int j = 0; j < myStreetItems[i].Count(); j++)
                 {
-                    Rect hitbox = myStreetItems[i][j].get_hitbox();
-                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
-                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
+                    if (overlaps(myStreetItems[i][j].get_hitbox(), user))
                     {
                         return true;
                     }
@@ -227,9 +229,7 @@ namespace RoadRush
             {
                 for (int j = 0; j < myEnemies[i].Count(); j++)
                 {
-                    Rect hitbox = myEnemies[i][j].get_hitbox();
-                    if (hitbox.X <= user.X + user.Width && user.X <= hitbox.X + hitbox.Width &&
-                        hitbox.Y <= user.Y + user.Height && user.Y <= hitbox.Y + hitbox.Height)
+                    if (overlaps(myEnemies[i][j].get_hitbox(), user))
                     {
                         return true;
                     }
